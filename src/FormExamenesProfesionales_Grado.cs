@@ -17,6 +17,248 @@ namespace ListasDeExamenesProfesionalesYDeGrado
 {
     public partial class FormExamenesProfesionales_Grado:Form
     {
+        private struct FiltrosBusqueda
+        {
+            public int tipo_examen;
+            public string fecha_inicio, fecha_fin;
+            public int n_selec;
+            public string clave_unica;
+        }
+
+        private FiltrosBusqueda FILTROS_BUSQUEDA;
+        private string SINODALES_CARGADOS = "";
+        private int NUMERO_SINODALES = 10;
+        private bool DANDO_ALTA = false, MODIFICANDO = false;
+        private string CADENA_CONEXION;
+        private DateTime FECHA_MINIMA = new DateTime(1753, 1, 1), FECHA_MAXIMA = new DateTime(9999, 12, 31);
+        private int TIPO_LISTA = 1;
+        private int MANTENERSE_EN = -1;
+
+        public FormExamenesProfesionales_Grado(string cadena_conexion)
+        {
+            CADENA_CONEXION = cadena_conexion;
+            AdaptadorTabla.CadenaConexion = cadena_conexion;
+            InitializeComponent();
+            comboBoxTIPO_FECHA_LISTA.SelectedIndex = 0;
+            comboBoxTipoExamenRelacion.SelectedIndex = 0;
+            comboBoxTIPO_FECHA_RELACION.SelectedIndex = 0;
+            estableceFiltros();
+        }
+
+        /// <summary>
+        /// The date written in the text in the current culture, or DateTime(0) for an empty or
+        /// unparseable text.
+        /// </summary>
+        private DateTime convierteCadenaAFecha(string cadena)
+        {
+            DateTime fecha;
+            return DateTime.TryParse(cadena, out fecha) ? fecha : new DateTime(0);
+        }
+
+        /// <summary>Sinodal slot s's box of the kind "RPE", "NOMBRE" or "ORDEN_PAGO".</summary>
+        private TextBox obtenTextBoxSinodal(string tipo, int s)
+        {
+            string nombre = tipo == "RPE" ? "textBoxRPE" : tipo == "NOMBRE" ? "textBoxNOMBRE_PROFESOR" : "textBoxNUMERO_ORDEN_PAGO";
+            return (TextBox)(this.Controls.Find(nombre + s, true)[0]);
+        }
+
+        /// <summary>
+        /// Opens the professor picker; the professor picked has the name put in the box. Returns the
+        /// RPE, or -1 when none was picked.
+        /// </summary>
+        private decimal buscaUnProfesor(TextBox textboxNOMBRE)
+        {
+            FormBuscaProfesores formBuscaProfesores = new FormBuscaProfesores(CADENA_CONEXION);
+            formBuscaProfesores.ShowDialog();
+            decimal rpe = formBuscaProfesores.rpe_obtenido;
+
+            if (rpe != -1)
+                textboxNOMBRE.Text = formBuscaProfesores.nombre_obtenido;
+
+            formBuscaProfesores.Dispose();
+            return rpe;
+        }
+
+        /// <summary>
+        /// Lists the exams of the filters' exam type: of the student key unless it is "%" ("-1"
+        /// matches nobody), else in the date range of the date kind chosen. Selects row n_selec again.
+        /// </summary>
+        private void cargaListaAlumnosTitlados()
+        {
+            string[] tipos = { "~", "~", "~", "~" };
+            tipos[FILTROS_BUSQUEDA.tipo_examen] = "LEMD".Substring(FILTROS_BUSQUEDA.tipo_examen, 1);
+            DateTime fecha_min = convierteCadenaAFecha(FILTROS_BUSQUEDA.fecha_inicio);
+            DateTime fecha_max = convierteCadenaAFecha(FILTROS_BUSQUEDA.fecha_fin);
+            DataTable examenes;
+
+            if (FILTROS_BUSQUEDA.clave_unica != "%")
+                examenes = clavesAlumnos3TableAdapter.GetData(tipos[0], tipos[1], tipos[2], tipos[3], System.Convert.ToDecimal(FILTROS_BUSQUEDA.clave_unica));
+            else if (comboBoxTIPO_FECHA_LISTA.SelectedIndex == 1)
+                examenes = clavesAlumnos2TableAdapter.GetData(tipos[0], tipos[1], tipos[2], tipos[3], fecha_min == new DateTime(0) ? FECHA_MINIMA : fecha_min, fecha_max == new DateTime(0) ? FECHA_MAXIMA : fecha_max);
+            else
+                examenes = clavesAlumnosTableAdapter.GetData(fecha_min == new DateTime(0) ? FECHA_MINIMA : fecha_min, fecha_max == new DateTime(0) ? FECHA_MAXIMA : fecha_max, tipos[0], tipos[1], tipos[2], tipos[3]);
+
+            dataGridViewLISTA_EXAMENES.Rows.Clear();
+            foreach (DataRow examen in examenes.Rows)
+                dataGridViewLISTA_EXAMENES.Rows.Add(string.Format("{0:d}", examen[FILTROS_BUSQUEDA.clave_unica == "%" && comboBoxTIPO_FECHA_LISTA.SelectedIndex == 1 ? "fecha_entrego_recibo" : "fecha_examen"]), examen["clave_unica"], examen["nombre_alumno"], examen["tipo_examen"], examen["numero_recibo"],
+                    examen["numero_oportunidad"], examen["clave_carrera"], string.Format("{0:d}", examen["fecha_examen"]), string.Format("{0:d}", examen["fecha_entrego_recibo"]), examen["tipo_titulacion"]);
+
+            dataGridViewLISTA_EXAMENES.ClearSelection();
+            if (FILTROS_BUSQUEDA.n_selec < dataGridViewLISTA_EXAMENES.Rows.Count)
+                dataGridViewLISTA_EXAMENES.Rows[FILTROS_BUSQUEDA.n_selec].Selected = true;
+        }
+
+        /// <summary>Shows the selected exam's receipt, dates, titulación and board.</summary>
+        private void cargaDetalleExamen()
+        {
+            DataGridViewRow examen = dataGridViewLISTA_EXAMENES.SelectedRows[0];
+            textBoxNUMERO_RECIBO.Text = examen.Cells[4].Value.ToString();
+            textBoxFECHA_EXAMEN.Text = examen.Cells[7].Value.ToString();
+            textBoxFECHA_ENTREGO_RECIBO.Text = examen.Cells[8].Value.ToString();
+            textBoxTipoTitulacion.Text = examen.Cells[9].Value.ToString();
+            DataTable sinodales = sinodalesTableAdapter.GetData(System.Convert.ToInt32(examen.Cells[1].Value), examen.Cells[6].Value.ToString(), System.Convert.ToInt16(examen.Cells[5].Value));
+
+            for (int s = 1; s <= 10; s++)
+            {
+                bool hay = s <= sinodales.Rows.Count;
+                obtenTextBoxSinodal("RPE", s).Text = hay ? sinodales.Rows[s - 1]["rpe_profesor"].ToString() : "";
+                obtenTextBoxSinodal("NOMBRE", s).Text = hay ? sinodales.Rows[s - 1]["apellido_paterno"] + " " + sinodales.Rows[s - 1]["apellido_materno"] + " " + sinodales.Rows[s - 1]["nombre"] : "";
+                obtenTextBoxSinodal("ORDEN_PAGO", s).Text = hay ? sinodales.Rows[s - 1]["numero_orden_pago"].ToString() : "";
+                obtenTextBoxSinodal("RPE", s).Visible = obtenTextBoxSinodal("NOMBRE", s).Visible = obtenTextBoxSinodal("ORDEN_PAGO", s).Visible = hay;
+            }
+        }
+
+        /// <summary>Empties the detail and hides the sinodal slots, their order numbers read-only.</summary>
+        private void limpiaDetalleExamen()
+        {
+            textBoxCLAVE_UNICA.Text = textBoxNUMERO_RECIBO.Text = textBoxFECHA_EXAMEN.Text = textBoxFECHA_ENTREGO_RECIBO.Text = textBoxTipoTitulacion.Text = "";
+
+            for (int s = 1; s <= 10; s++)
+            {
+                obtenTextBoxSinodal("RPE", s).Text = obtenTextBoxSinodal("NOMBRE", s).Text = obtenTextBoxSinodal("ORDEN_PAGO", s).Text = "";
+                obtenTextBoxSinodal("RPE", s).Visible = obtenTextBoxSinodal("NOMBRE", s).Visible = obtenTextBoxSinodal("ORDEN_PAGO", s).Visible = false;
+                obtenTextBoxSinodal("ORDEN_PAGO", s).ReadOnly = true;
+            }
+        }
+
+        /// <summary>
+        /// Enters or leaves the add or edit mode: the list and the other actions are locked and tab 0
+        /// stays pinned meanwhile; only an add edits the exam's own data.
+        /// </summary>
+        private void estableceModo(bool dando_alta, bool modificando)
+        {
+            DANDO_ALTA = dando_alta;
+            MODIFICANDO = modificando;
+            bool editando = dando_alta || modificando;
+            MANTENERSE_EN = editando ? 0 : -1;
+            dataGridViewLISTA_EXAMENES.Enabled = buttonAGREGAR.Enabled = buttonMODIFICAR.Enabled = buttonQUITAR.Enabled = !editando;
+            buttonGUARDAR.Enabled = buttonCANCELAR.Enabled = editando;
+            textBoxCLAVE_UNICA.ReadOnly = textBoxNUMERO_RECIBO.ReadOnly = textBoxFECHA_EXAMEN.ReadOnly = textBoxFECHA_ENTREGO_RECIBO.ReadOnly = !dando_alta;
+            comboBoxTipoTitulacion.Enabled = dando_alta;
+        }
+
+        private void buttonAGREGAR_Click(object sender, EventArgs e)
+        {
+            tomaFiltrosBusqueda();
+            limpiaDetalleExamen();
+            estableceModo(true, false);
+            habilitaOrdenesPago();
+            textBoxCLAVE_UNICA.Focus();
+        }
+
+        private void buttonMODIFICAR_Click(object sender, EventArgs e)
+        {
+            if (dataGridViewLISTA_EXAMENES.SelectedRows.Count == 1)
+            {
+                tomaFiltrosBusqueda();
+                cargaDetalleExamen();
+                textBoxCLAVE_UNICA.Text = dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[1].Value.ToString();
+                estableceModo(false, true);
+                habilitaOrdenesPago();
+            }
+            else
+                MessageBox.Show("Debe estar seleccionado el examen que desees modificar", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// An add inserts the exam, of the list's exam type, as the student's next opportunity in the
+        /// career; then every filled slot is saved: the members loaded (SINODALES_CARGADOS) get their
+        /// order number updated, the others are added.
+        /// </summary>
+        private void buttonGUARDAR_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                int clave = System.Convert.ToInt32(textBoxCLAVE_UNICA.Text.Trim());
+                string carrera;
+                short oportunidad;
+
+                if (DANDO_ALTA)
+                {
+                    carrera = datosAlumnoTableAdapter.GetData(clave).Rows[0]["clave_carrera"].ToString();
+                    oportunidad = administraAlumnosTituladosTableAdapter.Insertar(clave, carrera, "LEMD".Substring(FILTROS_BUSQUEDA.tipo_examen, 1), textBoxNUMERO_RECIBO.Text.Trim(),
+                        convierteCadenaAFecha(textBoxFECHA_ENTREGO_RECIBO.Text), convierteCadenaAFecha(textBoxFECHA_EXAMEN.Text), textBoxTipoTitulacion.Text);
+                }
+                else
+                {
+                    carrera = dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[6].Value.ToString();
+                    oportunidad = System.Convert.ToInt16(dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[5].Value);
+                }
+
+                for (int s = 1; s <= 10; s++)
+                {
+                    string rpe = obtenTextBoxSinodal("RPE", s).Text.Trim();
+                    if (rpe == "")
+                        continue;
+
+                    int orden = System.Convert.ToInt32(obtenTextBoxSinodal("ORDEN_PAGO", s).Text.Trim());
+                    if (SINODALES_CARGADOS.Contains("~" + rpe + "~"))
+                        administraSinodalAlumnosTituladosTableAdapter.ModificarOrdenPago(clave, carrera, oportunidad, System.Convert.ToInt32(rpe), orden);
+                    else
+                        administraSinodalAlumnosTituladosTableAdapter.Insertar(clave, carrera, oportunidad, System.Convert.ToInt32(rpe), orden);
+                }
+
+                estableceModo(false, false);
+                limpiaDetalleExamen();
+                estableceFiltros();
+                cargaListaAlumnosTitlados();
+            }
+            catch
+            {
+                MessageBox.Show("No se pudo guardar el examen correctamente", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void buttonCANCELAR_Click(object sender, EventArgs e)
+        {
+            estableceModo(false, false);
+            limpiaDetalleExamen();
+            estableceFiltros();
+        }
+
+        private void dateTimePickerFECHA_EXAMEN_INICIO_FILTRO_CloseUp(object sender, EventArgs e)
+        {
+            textBoxFECHA_EXAMEN_INICIO_FILTRO.Text = dateTimePickerFECHA_EXAMEN_INICIO_FILTRO.Value.Date.ToShortDateString();
+            tomaFiltrosBusqueda();
+            cargaListaAlumnosTitlados();
+        }
+
+        private void dateTimePickerFECHA_EXAMEN_TERMINO_FILTRO_CloseUp(object sender, EventArgs e)
+        {
+            textBoxFECHA_EXAMEN_TERMINO_FILTRO.Text = dateTimePickerFECHA_EXAMEN_TERMINO_FILTRO.Value.Date.ToShortDateString();
+            tomaFiltrosBusqueda();
+            cargaListaAlumnosTitlados();
+        }
+
+        private void textBoxFECHA_FILTRO_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                tomaFiltrosBusqueda();
+                cargaListaAlumnosTitlados();
+            }
+        }
+
         private void tomaFiltrosBusqueda()
         {
             FILTROS_BUSQUEDA.tipo_examen = comboBoxGRADO_FILTRO.SelectedIndex;
@@ -276,8 +518,9 @@ namespace ListasDeExamenesProfesionalesYDeGrado
 
         private void timerGeneraRelacion_Tick(object sender, EventArgs e)
         {
-            // Stopped first so each start produces exactly one run.
+            // Stopped first so each start produces exactly one run, on an empty report.
             timerGeneraRelacion.Stop();
+            dataGridViewRelacionExamenes.Rows.Clear();
 
             string claves = "~";
             DateTime fecha_min = convierteCadenaAFecha(textBoxFechaInicioRelacion.Text);

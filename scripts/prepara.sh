@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Installs what is missing (Mono, Xvfb, PostgreSQL), starts PostgreSQL and creates the role, the
+# program's database (kept when it exists) and the tests' database (made anew), both with the schema.
+set -e
+cd "$(dirname "$0")/.."
+if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v pg_ctlcluster >/dev/null; then
+    apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth postgresql >/dev/null
+fi
+service postgresql start
+sql() { runuser -u postgres -- psql -qtA -v ON_ERROR_STOP=1 -c "$1"; }
+[ -n "$(sql "select 1 from pg_roles where rolname = 'examenes'")" ] || sql "create role examenes login password 'examenes'"
+sql "drop database if exists examenes_pruebas"
+for bd in examenes examenes_pruebas; do
+    [ -z "$(sql "select 1 from pg_database where datname = '$bd'")" ] || continue
+    sql "create database $bd owner examenes"
+    PGPASSWORD=examenes psql -q -v ON_ERROR_STOP=1 -h localhost -U examenes -d $bd -f db/esquema.sql
+done
