@@ -8,6 +8,7 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth postgresql >/dev/null
 fi
 service postgresql start
+export PGOPTIONS="-c client_min_messages=warning"
 sql() { runuser -u postgres -- psql -qtA -v ON_ERROR_STOP=1 -c "$1"; }
 [ -n "$(sql "select 1 from pg_roles where rolname = 'examenes'")" ] || sql "create role examenes login password 'examenes'"
 sql "drop database if exists examenes_pruebas"

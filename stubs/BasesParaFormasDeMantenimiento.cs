@@ -16,7 +16,7 @@ namespace BasesParaFormasDeMantenimiento
     {
         private readonly string cadena_conexion, consulta;
         private readonly TextBox textBoxBuscar = new TextBox { Dock = DockStyle.Top };
-        private readonly DataGridView dataGridViewResultados = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
+        private readonly DataGridView dataGridViewResultados = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
         protected DataRow Elegido;
 
         public FormBuscaEnTabla(string cadena_conexion, string titulo, string tabla, string columna_clave)
