@@ -89,18 +89,27 @@ namespace ListasDeExamenesProfesionalesYDeGrado
             tipos[FILTROS_BUSQUEDA.tipo_examen] = "LEMD".Substring(FILTROS_BUSQUEDA.tipo_examen, 1);
             DateTime fecha_min = convierteCadenaAFecha(FILTROS_BUSQUEDA.fecha_inicio);
             DateTime fecha_max = convierteCadenaAFecha(FILTROS_BUSQUEDA.fecha_fin);
+            string fecha_listada = "fecha_examen";
             DataTable examenes;
+
+            if (fecha_min == new DateTime(0))
+                fecha_min = FECHA_MINIMA;
+            if (fecha_max == new DateTime(0))
+                fecha_max = FECHA_MAXIMA;
 
             if (FILTROS_BUSQUEDA.clave_unica != "%")
                 examenes = clavesAlumnos3TableAdapter.GetData(tipos[0], tipos[1], tipos[2], tipos[3], System.Convert.ToDecimal(FILTROS_BUSQUEDA.clave_unica));
             else if (comboBoxTIPO_FECHA_LISTA.SelectedIndex == 1)
-                examenes = clavesAlumnos2TableAdapter.GetData(tipos[0], tipos[1], tipos[2], tipos[3], fecha_min == new DateTime(0) ? FECHA_MINIMA : fecha_min, fecha_max == new DateTime(0) ? FECHA_MAXIMA : fecha_max);
+            {
+                examenes = clavesAlumnos2TableAdapter.GetData(tipos[0], tipos[1], tipos[2], tipos[3], fecha_min, fecha_max);
+                fecha_listada = "fecha_entrego_recibo";
+            }
             else
-                examenes = clavesAlumnosTableAdapter.GetData(fecha_min == new DateTime(0) ? FECHA_MINIMA : fecha_min, fecha_max == new DateTime(0) ? FECHA_MAXIMA : fecha_max, tipos[0], tipos[1], tipos[2], tipos[3]);
+                examenes = clavesAlumnosTableAdapter.GetData(fecha_min, fecha_max, tipos[0], tipos[1], tipos[2], tipos[3]);
 
             dataGridViewLISTA_EXAMENES.Rows.Clear();
             foreach (DataRow examen in examenes.Rows)
-                dataGridViewLISTA_EXAMENES.Rows.Add(string.Format("{0:d}", examen[FILTROS_BUSQUEDA.clave_unica == "%" && comboBoxTIPO_FECHA_LISTA.SelectedIndex == 1 ? "fecha_entrego_recibo" : "fecha_examen"]), examen["clave_unica"], examen["nombre_alumno"], examen["tipo_examen"], examen["numero_recibo"],
+                dataGridViewLISTA_EXAMENES.Rows.Add(string.Format("{0:d}", examen[fecha_listada]), examen["clave_unica"], examen["nombre_alumno"], examen["tipo_examen"], examen["numero_recibo"],
                     examen["numero_oportunidad"], examen["clave_carrera"], string.Format("{0:d}", examen["fecha_examen"]), string.Format("{0:d}", examen["fecha_entrego_recibo"]), examen["tipo_titulacion"]);
 
             dataGridViewLISTA_EXAMENES.ClearSelection();
