@@ -7,7 +7,11 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth postgresql >/dev/null
 fi
-service postgresql start
+if ! pg_isready -q; then
+    # A lock left by a server that no longer runs (after a restart of the machine) stops the start.
+    pgrep -x postgres >/dev/null || rm -f /var/run/postgresql/.s.PGSQL.*
+    service postgresql start
+fi
 export PGOPTIONS="-c client_min_messages=warning"
 sql() { runuser -u postgres -- psql -qtA -v ON_ERROR_STOP=1 -c "$1"; }
 [ -n "$(sql "select 1 from pg_roles where rolname = 'examenes'")" ] || sql "create role examenes login password 'examenes'"
