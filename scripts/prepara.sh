@@ -8,7 +8,7 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth postgresql >/dev/null
 fi
 if ! pg_isready -q; then
-    # A lock left by a server that no longer runs (after a restart of the machine) or its data folder stops the start.
+    # Locks left in the socket and data folders by a server that no longer runs (after a restart) stop the start.
     pgrep -x postgres >/dev/null || rm -f /var/run/postgresql/.s.PGSQL.* /var/lib/postgresql/*/main/postmaster.pid
     service postgresql start
 fi
