@@ -129,11 +129,12 @@ namespace ListasDeExamenesProfesionalesYDeGrado
 
             for (int s = 1; s <= 10; s++)
             {
-                bool hay = s <= sinodales.Rows.Count;
-                obtenTextBoxSinodal("RPE", s).Text = hay ? sinodales.Rows[s - 1]["rpe_profesor"].ToString() : "";
-                obtenTextBoxSinodal("NOMBRE", s).Text = hay ? sinodales.Rows[s - 1]["apellido_paterno"] + " " + sinodales.Rows[s - 1]["apellido_materno"] + " " + sinodales.Rows[s - 1]["nombre"] : "";
-                obtenTextBoxSinodal("ORDEN_PAGO", s).Text = hay ? sinodales.Rows[s - 1]["numero_orden_pago"].ToString() : "";
-                obtenTextBoxSinodal("RPE", s).Visible = obtenTextBoxSinodal("NOMBRE", s).Visible = obtenTextBoxSinodal("ORDEN_PAGO", s).Visible = hay;
+                TextBox rpe = obtenTextBoxSinodal("RPE", s), nombre = obtenTextBoxSinodal("NOMBRE", s), orden = obtenTextBoxSinodal("ORDEN_PAGO", s);
+                DataRow sinodal = s <= sinodales.Rows.Count ? sinodales.Rows[s - 1] : null;
+                rpe.Text = sinodal != null ? sinodal["rpe_profesor"].ToString() : "";
+                nombre.Text = sinodal != null ? sinodal["apellido_paterno"] + " " + sinodal["apellido_materno"] + " " + sinodal["nombre"] : "";
+                orden.Text = sinodal != null ? sinodal["numero_orden_pago"].ToString() : "";
+                rpe.Visible = nombre.Visible = orden.Visible = sinodal != null;
             }
         }
 
@@ -144,9 +145,10 @@ namespace ListasDeExamenesProfesionalesYDeGrado
 
             for (int s = 1; s <= 10; s++)
             {
-                obtenTextBoxSinodal("RPE", s).Text = obtenTextBoxSinodal("NOMBRE", s).Text = obtenTextBoxSinodal("ORDEN_PAGO", s).Text = "";
-                obtenTextBoxSinodal("RPE", s).Visible = obtenTextBoxSinodal("NOMBRE", s).Visible = obtenTextBoxSinodal("ORDEN_PAGO", s).Visible = false;
-                obtenTextBoxSinodal("ORDEN_PAGO", s).ReadOnly = true;
+                TextBox rpe = obtenTextBoxSinodal("RPE", s), nombre = obtenTextBoxSinodal("NOMBRE", s), orden = obtenTextBoxSinodal("ORDEN_PAGO", s);
+                rpe.Text = nombre.Text = orden.Text = "";
+                rpe.Visible = nombre.Visible = orden.Visible = false;
+                orden.ReadOnly = true;
             }
         }
 
