@@ -83,7 +83,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
         /// Lists the exams of the filters' exam type: of the student key unless it is "%" ("-1"
         /// matches nobody), else in the date range of the date kind chosen. Selects row n_selec again.
         /// </summary>
-        private void cargaListaAlumnosTitlados()
+        private void cargaListaAlumnosTitulados()
         {
             string[] tipos = { "~", "~", "~", "~" };
             tipos[FILTROS_BUSQUEDA.tipo_examen] = "LEMD".Substring(FILTROS_BUSQUEDA.tipo_examen, 1);
@@ -232,7 +232,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
                 estableceModo(false, false);
                 limpiaDetalleExamen();
                 estableceFiltros();
-                cargaListaAlumnosTitlados();
+                cargaListaAlumnosTitulados();
             }
             catch
             {
@@ -251,14 +251,14 @@ namespace ListasDeExamenesProfesionalesYDeGrado
         {
             textBoxFECHA_EXAMEN_INICIO_FILTRO.Text = dateTimePickerFECHA_EXAMEN_INICIO_FILTRO.Value.Date.ToShortDateString();
             tomaFiltrosBusqueda();
-            cargaListaAlumnosTitlados();
+            cargaListaAlumnosTitulados();
         }
 
         private void dateTimePickerFECHA_EXAMEN_TERMINO_FILTRO_CloseUp(object sender, EventArgs e)
         {
             textBoxFECHA_EXAMEN_TERMINO_FILTRO.Text = dateTimePickerFECHA_EXAMEN_TERMINO_FILTRO.Value.Date.ToShortDateString();
             tomaFiltrosBusqueda();
-            cargaListaAlumnosTitlados();
+            cargaListaAlumnosTitulados();
         }
 
         private void textBoxFECHA_FILTRO_KeyDown(object sender, KeyEventArgs e)
@@ -266,7 +266,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
             if (e.KeyCode == Keys.Enter)
             {
                 tomaFiltrosBusqueda();
-                cargaListaAlumnosTitlados();
+                cargaListaAlumnosTitulados();
             }
         }
 
@@ -918,7 +918,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
 
 
             tomaFiltrosBusqueda();
-            cargaListaAlumnosTitlados();
+            cargaListaAlumnosTitulados();
         }
 
         private void buttonQUITAR_Click(object sender, EventArgs e)
@@ -935,10 +935,10 @@ namespace ListasDeExamenesProfesionalesYDeGrado
                             // Board members are removed before the exam itself. Cells 1, 6 and 5
                             // give the key, career and opportunity as Int32, string and Int16. Any
                             // exception from either call shows the message below.
-                            administraSinodalAlumnosTituladosTableAdapter.QuiarSiodales(System.Convert.ToInt32(dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[1].Value.ToString()), dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[6].Value.ToString(), System.Convert.ToInt16(dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[5].Value.ToString()));
+                            administraSinodalAlumnosTituladosTableAdapter.QuitarSinodales(System.Convert.ToInt32(dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[1].Value.ToString()), dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[6].Value.ToString(), System.Convert.ToInt16(dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[5].Value.ToString()));
                             administraAlumnosTituladosTableAdapter.Quitar(System.Convert.ToInt32(dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[1].Value.ToString()), dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[6].Value.ToString(), System.Convert.ToInt16(dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[5].Value.ToString()));
                             tomaFiltrosBusqueda();
-                            cargaListaAlumnosTitlados();
+                            cargaListaAlumnosTitulados();
                         }
                         catch 
                         {
@@ -1022,7 +1022,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
             if (e.KeyCode == Keys.Enter)
             {
                 tomaFiltrosBusqueda();
-                cargaListaAlumnosTitlados();
+                cargaListaAlumnosTitulados();
             }
         }
         

@@ -132,7 +132,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado.SpAdministraListasProfesionalYTe
                 clave_unica, clave_carrera, numero_oportunidad, rpe_profesor, numero_orden_pago);
         }
 
-        public void QuiarSiodales(int clave_unica, string clave_carrera, short numero_oportunidad)
+        public void QuitarSinodales(int clave_unica, string clave_carrera, short numero_oportunidad)
         {
             Ejecuta("delete from sinodales_alumnos_titulados where clave_unica = @p0 and clave_carrera = @p1 and numero_oportunidad = @p2",
                 clave_unica, clave_carrera, numero_oportunidad);
