@@ -61,7 +61,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
             comboBoxTipoTitulacion.Enabled = false;
             comboBoxTipoTitulacion.Width = 260;
             textBoxTipoTitulacion = Sobre(comboBoxTipoTitulacion, true);
-            for (int s = 1; s <= 10; s++)
+            for (int s = 1; s <= NUMERO_SINODALES; s++)
             {
                 int x = s <= 5 ? 10 : 445, y = 400 + 26 * ((s - 1) % 5);
                 if (s == 1 || s == 6)

@@ -127,7 +127,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
             textBoxTipoTitulacion.Text = examen.Cells[9].Value.ToString();
             DataTable sinodales = sinodalesTableAdapter.GetData(System.Convert.ToInt32(examen.Cells[1].Value), examen.Cells[6].Value.ToString(), System.Convert.ToInt16(examen.Cells[5].Value));
 
-            for (int s = 1; s <= 10; s++)
+            for (int s = 1; s <= NUMERO_SINODALES; s++)
             {
                 TextBox rpe = obtenTextBoxSinodal("RPE", s), nombre = obtenTextBoxSinodal("NOMBRE", s), orden = obtenTextBoxSinodal("ORDEN_PAGO", s);
                 DataRow sinodal = s <= sinodales.Rows.Count ? sinodales.Rows[s - 1] : null;
@@ -143,7 +143,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
         {
             textBoxCLAVE_UNICA.Text = textBoxNUMERO_RECIBO.Text = textBoxFECHA_EXAMEN.Text = textBoxFECHA_ENTREGO_RECIBO.Text = textBoxTipoTitulacion.Text = "";
 
-            for (int s = 1; s <= 10; s++)
+            for (int s = 1; s <= NUMERO_SINODALES; s++)
             {
                 TextBox rpe = obtenTextBoxSinodal("RPE", s), nombre = obtenTextBoxSinodal("NOMBRE", s), orden = obtenTextBoxSinodal("ORDEN_PAGO", s);
                 rpe.Text = nombre.Text = orden.Text = "";
@@ -216,7 +216,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
                     oportunidad = System.Convert.ToInt16(dataGridViewLISTA_EXAMENES.SelectedRows[0].Cells[5].Value);
                 }
 
-                for (int s = 1; s <= 10; s++)
+                for (int s = 1; s <= NUMERO_SINODALES; s++)
                 {
                     string rpe = obtenTextBoxSinodal("RPE", s).Text.Trim();
                     if (rpe == "")
@@ -337,7 +337,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
         {
             SINODALES_CARGADOS = "";
 
-            for (int s = 1; s <= 10; s++)
+            for (int s = 1; s <= NUMERO_SINODALES; s++)
             {
                 TextBox textBoxORDEN_PAGO_SINODAL = obtenTextBoxSinodal("ORDEN_PAGO", s);
 
