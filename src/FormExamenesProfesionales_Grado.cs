@@ -276,12 +276,12 @@ namespace ListasDeExamenesProfesionalesYDeGrado
 
             // A converted value equal to DateTime(0) is taken as "no date", and the filter is
             // stored as an empty string.
-            if (convierteCadenaAFecha(textBoxFECHA_EXAMEN_INICIO_FILTRO.Text) != (new DateTime(0)))
+            if (convierteCadenaAFecha(textBoxFECHA_EXAMEN_INICIO_FILTRO.Text) != new DateTime(0))
                 FILTROS_BUSQUEDA.fecha_inicio = textBoxFECHA_EXAMEN_INICIO_FILTRO.Text;
             else
                 FILTROS_BUSQUEDA.fecha_inicio = ""; 
 
-            if (convierteCadenaAFecha(textBoxFECHA_EXAMEN_TERMINO_FILTRO.Text) != (new DateTime(0)))
+            if (convierteCadenaAFecha(textBoxFECHA_EXAMEN_TERMINO_FILTRO.Text) != new DateTime(0))
                 FILTROS_BUSQUEDA.fecha_fin = textBoxFECHA_EXAMEN_TERMINO_FILTRO.Text; 
             else
                 FILTROS_BUSQUEDA.fecha_fin = "";
@@ -307,7 +307,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
                     // Convert.ToInt32 throws on empty, non-numeric or out-of-range text, and that
                     // case stores "-1". The round trip through a number also drops leading zeros,
                     // so "007" is stored as "7".
-                    decimal clave = System.Convert.ToInt32(textBoxClaveUnicaLE.Text.ToString().Trim());
+                    decimal clave = System.Convert.ToInt32(textBoxClaveUnicaLE.Text.Trim());
                     FILTROS_BUSQUEDA.clave_unica = clave.ToString();
                 }
                 catch
@@ -365,7 +365,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
                     textBoxORDEN_PAGO_SINODAL.ReadOnly = false;
                     // Each RPE is wrapped as "~rpe~,". For example, RPEs 123 and 456 give
                     // "~123~,~456~," before the trim below. An empty RPE box adds "~~,".
-                    SINODALES_CARGADOS = SINODALES_CARGADOS + "~" + obtenTextBoxSinodal("RPE", s).Text.ToString().Trim()+"~,";
+                    SINODALES_CARGADOS = SINODALES_CARGADOS + "~" + obtenTextBoxSinodal("RPE", s).Text.Trim()+"~,";
                 }
             }
 
@@ -399,7 +399,6 @@ namespace ListasDeExamenesProfesionalesYDeGrado
                 
                 
                 formBuscaAlumnoADetalle.Dispose();
-                formBuscaAlumnoADetalle = null;
 
                 if (clave_unica_obtenida != "")
                 {
@@ -539,13 +538,13 @@ namespace ListasDeExamenesProfesionalesYDeGrado
 
             // An empty or unparseable date is treated as open-ended: the box is cleared and
             // FECHA_MINIMA or FECHA_MAXIMA is used instead.
-            if (fecha_min == (new DateTime(0)))
+            if (fecha_min == new DateTime(0))
             {
                 textBoxFechaInicioRelacion.Text = "";
                 fecha_min = FECHA_MINIMA;
             }
 
-            if (fecha_max == (new DateTime(0)))
+            if (fecha_max == new DateTime(0))
             {
                 textBoxFechaTerminoRelacion.Text = "";
                 fecha_max = FECHA_MAXIMA;
@@ -579,7 +578,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
 
             if (textBoxClaveUnicaRE.Visible)
             {
-                FILTROS_BUSQUEDA.clave_unica = textBoxClaveUnicaRE.Text.ToString().Trim();
+                FILTROS_BUSQUEDA.clave_unica = textBoxClaveUnicaRE.Text.Trim();
                 try
                 {
                     clave = System.Convert.ToInt32(FILTROS_BUSQUEDA.clave_unica);
@@ -686,8 +685,8 @@ namespace ListasDeExamenesProfesionalesYDeGrado
             timerEnviarExcel.Stop();
 
             string pro_o_tes=comboBoxTipoExamenRelacion.SelectedIndex==0 ? " Profesionales" : " de Grado";
-            FormMandarAExcel exEx=new FormMandarAExcel();
-            exEx.ExportarDatosExcel(dataGridViewRelacionExamenes, "Relación de Ordenes de Pago de Exámenes" + pro_o_tes); 
+            FormMandarAExcel formMandarAExcel = new FormMandarAExcel();
+            formMandarAExcel.ExportarDatosExcel(dataGridViewRelacionExamenes, "Relación de Ordenes de Pago de Exámenes" + pro_o_tes); 
            
             pictureBoxEsperaRelacion.Visible = false;
             panelArribaRelacion.Enabled = true;
@@ -759,7 +758,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
         {
             if (MANTENERSE_EN >= 0)
             {
-                tabControlPestanas.SelectedIndex=(MANTENERSE_EN);
+                tabControlPestanas.SelectedIndex = MANTENERSE_EN;
             }
         }
 
@@ -908,7 +907,6 @@ namespace ListasDeExamenesProfesionalesYDeGrado
 
 
                 formBuscaAlumnoADetalle.Dispose();
-                formBuscaAlumnoADetalle = null;
 
                 if (clave_unica_obtenida != "")
                 {
@@ -973,7 +971,7 @@ namespace ListasDeExamenesProfesionalesYDeGrado
         {
             if (DANDO_ALTA || MODIFICANDO)
             {
-                TextBox textboxRPE = new TextBox(), textboxNOMBRE = new TextBox(), textboxNUMERO=new TextBox();
+                TextBox textboxRPE = null, textboxNOMBRE = null, textboxNUMERO = null;
                 obtenTextBoxSinodales(sender, ref textboxRPE, ref textboxNOMBRE, ref textboxNUMERO);
                 // -1 means no professor was chosen. A chosen professor sets the RPE and resets the
                 // order number to "0".
