@@ -43,27 +43,27 @@ public class PruebasExamenes : IDisposable
         return tabla;
     }
 
-    static string F(int a, int m, int d) => new DateTime(a, m, d).ToShortDateString();
+    static string Fecha(int a, int m, int d) => new DateTime(a, m, d).ToShortDateString();
 
-    T C<T>(string nombre) => (T)typeof(FormExamenesProfesionales_Grado).GetField(nombre, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(forma);
+    T Campo<T>(string nombre) => (T)typeof(FormExamenesProfesionales_Grado).GetField(nombre, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(forma);
 
-    object H(string metodo, params object[] valores) => typeof(FormExamenesProfesionales_Grado).GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(forma, valores);
+    object Invoca(string metodo, params object[] valores) => typeof(FormExamenesProfesionales_Grado).GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(forma, valores);
 
-    TextBox Sinodal(string tipo, int s) => (TextBox)H("obtenTextBoxSinodal", tipo, s);
+    TextBox Sinodal(string tipo, int s) => (TextBox)Invoca("obtenTextBoxSinodal", tipo, s);
 
-    DataGridView Lista => C<DataGridView>("dataGridViewLISTA_EXAMENES");
+    DataGridView Lista => Campo<DataGridView>("dataGridViewLISTA_EXAMENES");
 
     string[] Claves() => Lista.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value.ToString()).ToArray();
 
-    string[][] Relacion() => C<DataGridView>("dataGridViewRelacionExamenes").Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value.ToString()).ToArray()).ToArray();
+    string[][] Relacion() => Campo<DataGridView>("dataGridViewRelacionExamenes").Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value.ToString()).ToArray()).ToArray();
 
-    void Enter(string manejador) => H(manejador, null, new KeyEventArgs(Keys.Enter));
+    void Enter(string manejador) => Invoca(manejador, null, new KeyEventArgs(Keys.Enter));
 
     void Listar(int tipo_fecha, string desde, string hasta)
     {
-        C<ComboBox>("comboBoxTIPO_FECHA_LISTA").SelectedIndex = tipo_fecha;
-        C<TextBox>("textBoxFECHA_EXAMEN_INICIO_FILTRO").Text = desde;
-        C<TextBox>("textBoxFECHA_EXAMEN_TERMINO_FILTRO").Text = hasta;
+        Campo<ComboBox>("comboBoxTIPO_FECHA_LISTA").SelectedIndex = tipo_fecha;
+        Campo<TextBox>("textBoxFECHA_EXAMEN_INICIO_FILTRO").Text = desde;
+        Campo<TextBox>("textBoxFECHA_EXAMEN_TERMINO_FILTRO").Text = hasta;
         Enter("textBoxFECHA_FILTRO_KeyDown");
     }
 
@@ -72,7 +72,7 @@ public class PruebasExamenes : IDisposable
         Lista.ClearSelection();
         foreach (int f in filas)
             Lista.Rows[f].Selected = true;
-        H("dataGridViewLISTA_EXAMENES_CellClick", null, new DataGridViewCellEventArgs(0, filas[0]));
+        Invoca("dataGridViewLISTA_EXAMENES_CellClick", null, new DataGridViewCellEventArgs(0, filas[0]));
     }
 
     /// <summary>Runs the action on the next modal window (a dialog or a message box) once it shows.</summary>
@@ -123,29 +123,29 @@ public class PruebasExamenes : IDisposable
     [Fact]
     public void ListaPorFechaDelExamenDelReciboYClave()
     {
-        Listar(0, F(2026, 3, 1), F(2026, 3, 31));
+        Listar(0, Fecha(2026, 3, 1), Fecha(2026, 3, 31));
         Assert.Equal(new[] { "145001" }, Claves());
-        C<TextBox>("textBoxFECHA_EXAMEN_TERMINO_FILTRO").Text = F(2026, 3, 30);
+        Campo<TextBox>("textBoxFECHA_EXAMEN_TERMINO_FILTRO").Text = Fecha(2026, 3, 30);
         Assert.Empty(Claves());
 
-        C<ComboBox>("comboBoxGRADO_FILTRO").SelectedIndex = 2;
-        Listar(0, F(2026, 3, 1), F(2026, 3, 31));
+        Campo<ComboBox>("comboBoxGRADO_FILTRO").SelectedIndex = 2;
+        Listar(0, Fecha(2026, 3, 1), Fecha(2026, 3, 31));
         Assert.Equal(new[] { "98001" }, Claves());
 
-        C<ComboBox>("comboBoxGRADO_FILTRO").SelectedIndex = 0;
-        Listar(1, F(2026, 4, 1), "");
+        Campo<ComboBox>("comboBoxGRADO_FILTRO").SelectedIndex = 0;
+        Listar(1, Fecha(2026, 4, 1), "");
         Assert.Equal(new[] { "145002" }, Claves());
-        Assert.Equal(F(2026, 4, 15), Lista.Rows[0].Cells[0].Value);
+        Assert.Equal(Fecha(2026, 4, 15), Lista.Rows[0].Cells[0].Value);
 
         Listar(2, "", "");
         foreach (var clave in new[] { new[] { "145002", "145002" }, new[] { "999", null }, new[] { "", null } })
         {
-            C<TextBox>("textBoxClaveUnicaLE").Text = clave[0];
+            Campo<TextBox>("textBoxClaveUnicaLE").Text = clave[0];
             Enter("textBoxClaveUnicaLE_KeyDown");
             Assert.Equal(clave.Skip(1).Where(c => c != null), Claves());
         }
         Elige("García");
-        H("textBoxClaveUnicaLE_DoubleClick", null, EventArgs.Empty);
+        Invoca("textBoxClaveUnicaLE_DoubleClick", null, EventArgs.Empty);
         Assert.Equal(new[] { "145001" }, Claves());
     }
 
@@ -154,13 +154,13 @@ public class PruebasExamenes : IDisposable
     {
         Listar(0, "", "");
         Selecciona(0);
-        Assert.Equal(new[] { "R-1", F(2026, 3, 10), F(2026, 2, 1), "Tesis" }, new[] { "textBoxNUMERO_RECIBO", "textBoxFECHA_EXAMEN", "textBoxFECHA_ENTREGO_RECIBO", "textBoxTipoTitulacion" }.Select(t => C<TextBox>(t).Text));
+        Assert.Equal(new[] { "R-1", Fecha(2026, 3, 10), Fecha(2026, 2, 1), "Tesis" }, new[] { "textBoxNUMERO_RECIBO", "textBoxFECHA_EXAMEN", "textBoxFECHA_ENTREGO_RECIBO", "textBoxTipoTitulacion" }.Select(t => Campo<TextBox>(t).Text));
         Assert.Equal(new[] { "1202", "Ramírez Castillo Luis", "502" }, new[] { "RPE", "NOMBRE", "ORDEN_PAGO" }.Select(t => Sinodal(t, 2).Text));
         Assert.True(Sinodal("ORDEN_PAGO", 2).Visible);
         Assert.False(Sinodal("ORDEN_PAGO", 3).Visible);
 
-        H("linkLabelSeleccionarTodos_LinkClicked", null, null);
-        H("dataGridViewLISTA_EXAMENES_CellClick", null, new DataGridViewCellEventArgs(0, 0));
+        Invoca("linkLabelSeleccionarTodos_LinkClicked", null, null);
+        Invoca("dataGridViewLISTA_EXAMENES_CellClick", null, new DataGridViewCellEventArgs(0, 0));
         Assert.Equal("", Sinodal("RPE", 1).Text);
         Assert.False(Sinodal("RPE", 1).Visible);
     }
@@ -172,13 +172,13 @@ public class PruebasExamenes : IDisposable
         Selecciona(0, 1);
         string aviso = null;
         Responde(DialogResult.OK, m => aviso = m.Text);
-        H("buttonQUITAR_Click", null, EventArgs.Empty);
+        Invoca("buttonQUITAR_Click", null, EventArgs.Empty);
         Assert.Equal("ERROR", aviso);
         Assert.Equal(3, Sql("select * from alumnos_titulados").Rows.Count);
 
         Selecciona(0);
         Responde(DialogResult.Yes);
-        H("buttonQUITAR_Click", null, EventArgs.Empty);
+        Invoca("buttonQUITAR_Click", null, EventArgs.Empty);
         Assert.Empty(Sql("select * from alumnos_titulados where clave_unica = 145001").Rows);
         Assert.Empty(Sql("select * from sinodales_alumnos_titulados where clave_unica = 145001").Rows);
         Assert.Equal(new[] { "145002" }, Claves());
@@ -188,31 +188,31 @@ public class PruebasExamenes : IDisposable
     public void AgregaUnExamenConSuJurado()
     {
         Listar(0, "", "");
-        H("buttonAGREGAR_Click", null, EventArgs.Empty);
-        C<TextBox>("textBoxCLAVE_UNICA").Text = "145003";
-        H("buttonCANCELAR_Click", null, EventArgs.Empty);
-        H("buttonAGREGAR_Click", null, EventArgs.Empty);
+        Invoca("buttonAGREGAR_Click", null, EventArgs.Empty);
+        Campo<TextBox>("textBoxCLAVE_UNICA").Text = "145003";
+        Invoca("buttonCANCELAR_Click", null, EventArgs.Empty);
+        Invoca("buttonAGREGAR_Click", null, EventArgs.Empty);
         string aviso = null;
         Responde(DialogResult.OK, m => aviso = m.Text);
-        H("buttonGUARDAR_Click", null, EventArgs.Empty);
+        Invoca("buttonGUARDAR_Click", null, EventArgs.Empty);
         Assert.Equal("ERROR", aviso);
         Assert.Equal(3, Sql("select * from alumnos_titulados").Rows.Count);
 
         Elige("Martínez");
-        H("textBoxCLAVE_UNICA_DoubleClick", null, EventArgs.Empty);
-        C<TextBox>("textBoxNUMERO_RECIBO").Text = "R-9";
-        C<TextBox>("textBoxFECHA_ENTREGO_RECIBO").Text = F(2026, 3, 1);
-        C<TextBox>("textBoxFECHA_EXAMEN").Text = F(2026, 3, 20);
-        C<ComboBox>("comboBoxTipoTitulacion").SelectedIndex = 2;
+        Invoca("textBoxCLAVE_UNICA_DoubleClick", null, EventArgs.Empty);
+        Campo<TextBox>("textBoxNUMERO_RECIBO").Text = "R-9";
+        Campo<TextBox>("textBoxFECHA_ENTREGO_RECIBO").Text = Fecha(2026, 3, 1);
+        Campo<TextBox>("textBoxFECHA_EXAMEN").Text = Fecha(2026, 3, 20);
+        Campo<ComboBox>("comboBoxTipoTitulacion").SelectedIndex = 2;
         string[] profesores = { "Torres", "Ramírez", "Flores" };
         for (int s = 1; s <= 3; s++)
         {
             Elige(profesores[s - 1]);
-            H("textBoxNOMBRE_PROFESOR_DoubleClick", Sinodal("NOMBRE", s), EventArgs.Empty);
+            Invoca("textBoxNOMBRE_PROFESOR_DoubleClick", Sinodal("NOMBRE", s), EventArgs.Empty);
             Assert.Equal("0", Sinodal("ORDEN_PAGO", s).Text);
             Sinodal("ORDEN_PAGO", s).Text = "60" + s;
         }
-        H("buttonGUARDAR_Click", null, EventArgs.Empty);
+        Invoca("buttonGUARDAR_Click", null, EventArgs.Empty);
 
         DataTable examen = Sql("select * from alumnos_titulados where clave_unica = 145003");
         Assert.Equal(new object[] { "ICO", (short)1, "L", "R-9", new DateTime(2026, 3, 20), "Promedio" }, new[] { "clave_carrera", "numero_oportunidad", "tipo_examen", "numero_recibo", "fecha_examen", "tipo_titulacion" }.Select(c => examen.Rows[0][c]));
@@ -225,13 +225,13 @@ public class PruebasExamenes : IDisposable
     {
         Listar(0, "", "");
         Selecciona(0);
-        H("buttonMODIFICAR_Click", null, EventArgs.Empty);
+        Invoca("buttonMODIFICAR_Click", null, EventArgs.Empty);
         Sinodal("ORDEN_PAGO", 1).Text = "700";
         Assert.True(Sinodal("NOMBRE", 3).Visible);
         Elige("Sánchez");
-        H("textBoxNOMBRE_PROFESOR_KeyDown", Sinodal("NOMBRE", 3), new KeyEventArgs(Keys.Enter));
+        Invoca("textBoxNOMBRE_PROFESOR_KeyDown", Sinodal("NOMBRE", 3), new KeyEventArgs(Keys.Enter));
         Sinodal("ORDEN_PAGO", 3).Text = "703";
-        H("buttonGUARDAR_Click", null, EventArgs.Empty);
+        Invoca("buttonGUARDAR_Click", null, EventArgs.Empty);
 
         Assert.Equal("1201:700 1202:502 1204:703", string.Join(" ", Sql("select rpe_profesor || ':' || numero_orden_pago from sinodales_alumnos_titulados where clave_unica = 145001 order by 1").Rows.Cast<DataRow>().Select(r => r[0])));
     }
@@ -239,54 +239,54 @@ public class PruebasExamenes : IDisposable
     [Fact]
     public void RelacionEnSusDosTiposYTresClasesDeFechaYAExcel()
     {
-        C<TabControl>("tabControlPestanas").SelectedIndex = 1;
-        H("buttonGenerarRelacion_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 10, 5, 0));
-        H("timerGeneraRelacion_Tick", null, EventArgs.Empty);
+        Campo<TabControl>("tabControlPestanas").SelectedIndex = 1;
+        Invoca("buttonGenerarRelacion_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 10, 5, 0));
+        Invoca("timerGeneraRelacion_Tick", null, EventArgs.Empty);
         Assert.Equal(new[] { "145001", "García López Ana María", "" }, Relacion()[0]);
         Assert.Equal(new[] { "", "Torres Medina Rosa", "501" }, Relacion()[1]);
         Assert.Equal(5, Relacion().Length);
         Enter("textBoxFechaInicioRelacion_KeyDown");
-        H("timerGeneraRelacion_Tick", null, EventArgs.Empty);
+        Invoca("timerGeneraRelacion_Tick", null, EventArgs.Empty);
         Assert.Equal(5, Relacion().Length);
 
         File.Delete("Relación de Ordenes de Pago de Exámenes Profesionales.xlsx");
-        H("buttonMandarAExcelRelacion_Click", null, EventArgs.Empty);
-        H("timerEnviarExcel_Tick", null, EventArgs.Empty);
+        Invoca("buttonMandarAExcelRelacion_Click", null, EventArgs.Empty);
+        Invoca("timerEnviarExcel_Tick", null, EventArgs.Empty);
         using (XLWorkbook libro = new XLWorkbook("Relación de Ordenes de Pago de Exámenes Profesionales.xlsx"))
             Assert.Equal("Torres Medina Rosa", libro.Worksheet(1).Cell(4, 2).GetString());
 
-        C<ComboBox>("comboBoxTIPO_FECHA_RELACION").SelectedIndex = 1;
-        C<TextBox>("textBoxFechaInicioRelacion").Text = F(2026, 4, 1);
-        H("buttonGenerarRelacion_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 100, 5, 0));
-        H("timerGeneraRelacion_Tick", null, EventArgs.Empty);
-        Assert.Equal(new[] { new[] { F(2026, 5, 20), "145002 - Hernández Ruiz Carlos", "" }, new[] { "", "1203 - Flores Vega Elena", "503" } }, Relacion());
+        Campo<ComboBox>("comboBoxTIPO_FECHA_RELACION").SelectedIndex = 1;
+        Campo<TextBox>("textBoxFechaInicioRelacion").Text = Fecha(2026, 4, 1);
+        Invoca("buttonGenerarRelacion_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 100, 5, 0));
+        Invoca("timerGeneraRelacion_Tick", null, EventArgs.Empty);
+        Assert.Equal(new[] { new[] { Fecha(2026, 5, 20), "145002 - Hernández Ruiz Carlos", "" }, new[] { "", "1203 - Flores Vega Elena", "503" } }, Relacion());
 
-        C<ComboBox>("comboBoxTIPO_FECHA_RELACION").SelectedIndex = 2;
-        C<ComboBox>("comboBoxTipoExamenRelacion").SelectedIndex = 1;
-        C<TextBox>("textBoxClaveUnicaRE").Text = "98001";
-        H("buttonGenerarRelacion_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 100, 5, 0));
-        H("timerGeneraRelacion_Tick", null, EventArgs.Empty);
+        Campo<ComboBox>("comboBoxTIPO_FECHA_RELACION").SelectedIndex = 2;
+        Campo<ComboBox>("comboBoxTipoExamenRelacion").SelectedIndex = 1;
+        Campo<TextBox>("textBoxClaveUnicaRE").Text = "98001";
+        Invoca("buttonGenerarRelacion_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 100, 5, 0));
+        Invoca("timerGeneraRelacion_Tick", null, EventArgs.Empty);
         Assert.Equal(new[] { "", "1204 - Sánchez Ortiz Miguel", "504" }, Relacion()[1]);
     }
 
     [Fact]
     public void FiltrosYFechasEscritas()
     {
-        Assert.Equal(new DateTime(0), H("convierteCadenaAFecha", ""));
-        Assert.Equal(new DateTime(0), H("convierteCadenaAFecha", "31/31/31/2026"));
-        Assert.Equal(new DateTime(2026, 3, 10), H("convierteCadenaAFecha", F(2026, 3, 10)));
+        Assert.Equal(new DateTime(0), Invoca("convierteCadenaAFecha", ""));
+        Assert.Equal(new DateTime(0), Invoca("convierteCadenaAFecha", "31/31/31/2026"));
+        Assert.Equal(new DateTime(2026, 3, 10), Invoca("convierteCadenaAFecha", Fecha(2026, 3, 10)));
 
-        Func<string, string> filtro = campo => (string)C<object>("FILTROS_BUSQUEDA").GetType().GetField(campo).GetValue(C<object>("FILTROS_BUSQUEDA"));
-        C<TextBox>("textBoxFECHA_EXAMEN_INICIO_FILTRO").Text = "99/99/2026";
-        C<TextBox>("textBoxFECHA_EXAMEN_TERMINO_FILTRO").Text = F(2026, 3, 10);
-        H("tomaFiltrosBusqueda");
-        Assert.Equal(new[] { "", F(2026, 3, 10), "%" }, new[] { filtro("fecha_inicio"), filtro("fecha_fin"), filtro("clave_unica") });
+        Func<string, string> filtro = campo => (string)Campo<object>("FILTROS_BUSQUEDA").GetType().GetField(campo).GetValue(Campo<object>("FILTROS_BUSQUEDA"));
+        Campo<TextBox>("textBoxFECHA_EXAMEN_INICIO_FILTRO").Text = "99/99/2026";
+        Campo<TextBox>("textBoxFECHA_EXAMEN_TERMINO_FILTRO").Text = Fecha(2026, 3, 10);
+        Invoca("tomaFiltrosBusqueda");
+        Assert.Equal(new[] { "", Fecha(2026, 3, 10), "%" }, new[] { filtro("fecha_inicio"), filtro("fecha_fin"), filtro("clave_unica") });
 
-        C<ComboBox>("comboBoxTIPO_FECHA_LISTA").SelectedIndex = 2;
+        Campo<ComboBox>("comboBoxTIPO_FECHA_LISTA").SelectedIndex = 2;
         foreach (var clave in new[] { new[] { "007", "7" }, new[] { "abc", "-1" }, new[] { "", "-1" } })
         {
-            C<TextBox>("textBoxClaveUnicaLE").Text = clave[0];
-            H("tomaFiltrosBusqueda");
+            Campo<TextBox>("textBoxClaveUnicaLE").Text = clave[0];
+            Invoca("tomaFiltrosBusqueda");
             Assert.Equal(clave[1], filtro("clave_unica"));
         }
     }
