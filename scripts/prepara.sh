@@ -8,8 +8,9 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth postgresql >/dev/null
 fi
 if ! pg_isready -q; then
-    # Locks left in the socket and data folders by a server that no longer runs (after a restart) stop the start.
-    pgrep -x postgres >/dev/null || rm -f /var/run/postgresql/.s.PGSQL.* /var/lib/postgresql/*/main/postmaster.pid
+    # Locks left in the socket and data folders by a server that no longer answers (after a restart) stop the
+    # start, also when their process number has since gone to another process.
+    rm -f /var/run/postgresql/.s.PGSQL.* /var/lib/postgresql/*/main/postmaster.pid
     service postgresql start
 fi
 export PGOPTIONS="-c client_min_messages=warning"
